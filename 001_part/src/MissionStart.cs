@@ -1,0 +1,53 @@
+using System;
+
+[Serializable]
+public class MissionStart : UnityEngine.MonoBehaviour
+{
+	[NonSerialized]
+	public static int MissionCol = 3;
+	public UnityEngine.GameObject MissionPoint;
+	
+	[NonSerialized]
+	public static UnityEngine.GameObject Mission;
+	
+	[NonSerialized]
+	public static int MissionNumber;
+	public UnityEngine.GameObject[] Missions;
+	public UnityEngine.GameObject[] ReMissions;
+	
+	public virtual void Start()
+	{
+		ReMissions = UnityEngine.GameObject.FindGameObjectsWithTag("ReMission");
+		Missions = UnityEngine.GameObject.FindGameObjectsWithTag("Mission");
+		Radar.mission_time1 = 60*10*6;
+		Radar.mission_time2 = 60*5;
+		Radar.mission_time3 = 60*7 + 30;
+		if(Missions.Length < MissionCol)
+		{
+			int i = Missions.Length;
+			for (;i < MissionCol; i++)
+			{
+				MissionNumber++;
+				foreach (UnityEngine.GameObject MissonRe in ReMissions) {
+				if( MissonRe.name == ("ReMission" + MissionNumber))
+					{
+						var pos = new UnityEngine.Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
+						var rot = MissonRe.transform.rotation;
+						var NewNission = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mission, pos, rot);
+						NewNission.name = "Mission Point"+ MissionNumber;
+						NewNission.AddComponent("MissionTrigger1");
+					}
+				}
+			}
+		}
+	}
+	
+	public virtual void Update()
+	{
+	
+	}
+	public virtual void Main()
+	{
+		Mission = MissionPoint;
+	}
+}

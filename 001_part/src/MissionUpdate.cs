@@ -1,0 +1,16 @@
+using System;
+
+[Serializable]
+public class MissionUpdate : UnityEngine.MonoBehaviour
+{
+	public virtual void Start()
+	{
+	
+	}
+	
+	public virtual void Update()
+	{
+	
+	}
+	public virtual void Main(){}
+}

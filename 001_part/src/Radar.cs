@@ -1,0 +1,319 @@
+using UnityEngine;
+
+[System.Serializable]
+[ExecuteInEditMode()]
+public class Radar : MonoBehaviour {
+	public Texture blipEnemy;
+	public Texture blipMission;
+	public Texture radarBG;
+	public Rect windowRect = new Rect((float)50, (float)50, (float)100, (float)100);
+	/// <summary>
+	/// Static, so shared by every Radar; jobtext1-3 copy it once at field initialisation.
+	/// </summary>
+	static public string jobtext = "Время  ";
+	public string jobtext1 = jobtext;
+	public string jobtext2 = jobtext;
+	public string jobtext3 = jobtext;
+	public Texture jobtexture1;
+	public Texture jobtexture2;
+	public Texture jobtexture3;
+	public Texture jobtexture;
+	public GUIStyle stt;
+	public bool jobmissss;
+	static public bool jobmiss1;
+	static public bool jobmiss2;
+	static public bool jobmiss3;
+	static public bool jobmiss1_in;
+	static public bool jobmiss2_in;
+	static public bool jobmiss3_in;
+	static public bool jobmiss1_out;
+	static public bool jobmiss2_out;
+	static public bool jobmiss3_out;
+	static public float mission_time1 = (float)1000;
+	static public float mission_time2 = (float)600;
+	static public float mission_time3 = (float)300;
+	public bool missionStart = new bool();
+	public float TimeMissLevel = new float();
+	public Transform centerObject;
+	public float mapScale = 0.3f;
+	public int mapSizePercent = 15;
+	public bool checkAIscript = new bool();
+	public string enemyTag = "Enemy";
+	public radarLocationValues radarLocation = radarLocationValues.bottomLeft;
+	private float mapWidth = new float();
+	private float mapHeight = new float();
+	private Vector2 mapCenter = new Vector2();
+	public Vector2 mapCenterCustom = new Vector2();
+	public virtual void  Start (){
+		setMapLocation();
+		missionStart = true;
+		// These are deadlines in seconds on the Time.realtimeSinceStartup clock, not durations.
+		mission_time1 = (float)450;
+		mission_time2 = (float)300;
+		mission_time3 = (float)150;
+		jobmiss1 = true;
+		jobmiss2 = true;
+		jobmiss3 = true;
+		jobmiss1_in = false;
+		jobmiss2_in = false;
+		jobmiss3_in = false;
+		jobmiss1_out = false;
+		jobmiss2_out = false;
+		jobmiss3_out = false;
+	}
+	public virtual void  OnGUI (){
+		float pipPosX = (centerObject.transform.position.x*mapScale);
+		float pipPosZ = (centerObject.transform.position.z*mapScale);
+		// Drawn first so the panel and blips drawn later sit on top.
+		GUI.DrawTexture(new Rect(mapCenter.x-mapWidth/2, mapCenter.y-mapHeight/2, mapWidth, mapHeight),radarBG);
+		if(this.missionStart){
+			// Panel size is capped at 250x100. Example: 1280 px screen at 15% gives a 192 px map,
+			// so the panel is 144x96.
+			if(mapWidth*3/4>=(float)250){windowRect.width = (float)250;}
+			else{windowRect.width = mapWidth*3/4;}
+			if(mapHeight/2>=(float)100){windowRect.height = (float)100;}
+			else{windowRect.height = mapHeight/2;}
+			windowRect.x = mapCenter.x+mapWidth*3/4;
+			windowRect.y = (float)5;
+			jobmissss = jobmiss1_in;
+			if(jobmiss1 || jobmiss2 || jobmiss3){
+				int mt = 0;
+				int ms = 0;
+				int m = 0;
+				// GUILayout rows inside are placed relative to windowRect. This must stay paired
+				// with EndGroup below.
+				GUI.BeginGroup(windowRect);
+				if(jobmiss1){
+					if(jobmiss1_out){
+						jobtext = "Out freinds";
+						// Pushes the deadline far ahead so a finished mission never triggers the
+						// reload.
+						mission_time1 = 1000000;
+					}
+					else
+					{
+						// Whole seconds left. Example: 450 - 330.7 gives 119, shown as "1:59". A
+						// negative value reloads the current level.
+						m = (int)(mission_time1-Time.realtimeSinceStartup);
+						if(m<0)
+						{
+							Application.LoadLevel(Application.loadedLevelName);
+						}
+						mt = (int) Mathf.Floor(m / 60);
+						ms = (int) Mathf.Floor(m - (mt*60));
+						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+					}
+					// Precedence: out (green) beats in (yellow), which beats the default cyan.
+					stt.normal.textColor = Color.cyan;
+					jobtexture = jobtexture2;
+					if(jobmiss1_in){
+						stt.normal.textColor = Color.yellow;
+						jobtexture = jobtexture3;
+					}
+					if(jobmiss1_out){
+						stt.normal.textColor = Color.green;
+						jobtexture = jobtexture1;
+					}
+				    GUILayout.BeginHorizontal("Box");	
+				    GUILayout.Label(jobtexture, GUILayout.Width(20), GUILayout.Height(20));
+				    GUILayout.Label(jobtext, stt);
+                    GUILayout.EndHorizontal();
+				}
+				if(jobmiss2){
+					if(jobmiss2_out){
+						jobtext = "Out freinds";
+						mission_time2 = 1000000;
+					}
+					else
+					{
+						m = (int)(mission_time2-Time.realtimeSinceStartup);
+						if(m<0)
+						{
+							Application.LoadLevel(Application.loadedLevelName);
+						}
+						mt = (int) Mathf.Floor(m / 60);
+						ms = (int) Mathf.Floor(m - (mt*60));
+						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+					}
+					stt.normal.textColor = Color.cyan;
+					jobtexture = jobtexture2;
+					if(jobmiss2_in){
+						stt.normal.textColor = Color.yellow;
+						jobtexture = jobtexture3;
+					}
+					if(jobmiss2_out){
+						stt.normal.textColor = Color.green;
+						jobtexture = jobtexture1;
+					}
+				    GUILayout.BeginHorizontal("Box");	
+				    GUILayout.Label(jobtexture, GUILayout.Width(20), GUILayout.Height(20));
+				    GUILayout.Label(jobtext, stt);
+                    GUILayout.EndHorizontal();
+				}
+				if(jobmiss3){
+					if(jobmiss3_out){
+						jobtext = "Out freinds";
+						mission_time3 = 100000;
+					}
+					else
+					{
+						m = (int)(mission_time3-Time.realtimeSinceStartup);
+						if(m<0)
+						{
+							Application.LoadLevel(Application.loadedLevelName);
+						}
+						mt = (int) Mathf.Floor(m / 60);
+						ms = (int) Mathf.Floor(m - (mt*60));
+						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+					}
+					stt.normal.textColor = Color.cyan;
+					jobtexture = jobtexture2;
+					if(jobmiss3_in){
+						stt.normal.textColor = Color.yellow;
+						jobtexture = jobtexture3;
+					}
+					if(jobmiss3_out){
+						stt.normal.textColor = Color.green;
+						jobtexture = jobtexture1;
+					}
+				    GUILayout.BeginHorizontal("Box");	
+				    GUILayout.Label(jobtexture, GUILayout.Width(20), GUILayout.Height(20));
+				    GUILayout.Label(jobtext, stt);
+                    GUILayout.EndHorizontal();
+				}
+		    	GUI.EndGroup();
+			}
+		}
+		DrawBlipsForEnemies();
+	}
+	/// <summary>
+	/// Enemies beyond the radar radius are not drawn. Blips are 8 px within 20 units, otherwise 4
+	/// px.
+	/// </summary>
+	public virtual void  drawBlip (GameObject go,System.Object aTexture){
+		Vector3 cpos = centerObject.position;
+		Vector3 pos = go.transform.position;
+	    int mm=4;
+        float distance = Vector3.Distance(cpos, pos);
+		if(distance < 20){
+			mm = 8;
+		}
+		float deltaX = cpos.x - pos.x;
+	    float deltaY = cpos.z - pos.z;
+		// Rotates by the player's yaw so forward is up. Example: yaw 0 and a target straight ahead
+		// gives atan2(0,-d) = 180, then -90. That yields blipX 0 and blipY -d, so the blip sits
+		// above the centre.
+		float angleMove = Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg - 270 - centerObject.eulerAngles.y;
+		float blipX = distance*Mathf.Cos(angleMove * Mathf.Deg2Rad);
+	    float blipY = distance*Mathf.Sin(angleMove * Mathf.Deg2Rad);
+	    blipX*=mapScale;
+	    blipY*=mapScale;
+	    // Radar radius in world units. Example: 192 * 0.5 / 0.3 = 320.
+	    if(distance <= mapWidth*0.5F/mapScale){
+	    	GUI.DrawTexture(new Rect(mapCenter.x+blipX-2,mapCenter.y+blipY-2,mm,mm),(Texture)aTexture);
+		}
+	}
+	/// <summary>
+	/// Distance is clamped to the radar radius, so far points stay pinned to the rim in their true
+	/// direction.
+	/// </summary>
+	public virtual void  drawBlipMission (GameObject go,System.Object aTexture){
+		Vector3 cpos = centerObject.position;
+		Vector3 pos = go.transform.position;
+		float distance = Vector3.Distance(cpos, pos);
+		if(distance >= mapWidth*0.5F/mapScale){
+			distance = mapWidth*0.5F/mapScale;
+		}
+		float deltaX = cpos.x - pos.x;
+	    float deltaY = cpos.z - pos.z;
+		float angleMove = Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg - 270 - centerObject.eulerAngles.y;
+		float blipX = distance*Mathf.Cos(angleMove * Mathf.Deg2Rad);
+	    float blipY = distance*Mathf.Sin(angleMove * Mathf.Deg2Rad);
+	    blipX*=mapScale;
+	    blipY*=mapScale;
+	    // 10 px blip centred on its position.
+	    GUI.DrawTexture(new Rect(mapCenter.x+blipX-5,mapCenter.y+blipY-5,(float)10,(float)10),(Texture)aTexture);
+	}
+	public virtual void  DrawBlipsForEnemies (){
+		var ems = GameObject.FindGameObjectsWithTag(enemyTag);
+		string ai;
+		foreach (GameObject go1 in ems) drawBlip(go1,blipEnemy);
+		// Contenders use the clamped drawing, so they always show, unlike enemies.
+		ems = GameObject.FindGameObjectsWithTag("Contender");
+		foreach (GameObject go2 in ems) drawBlipMission(go2,blipEnemy);
+		if (missionStart){
+			// Points are matched by exact object name; other names are skipped.
+			ems = GameObject.FindGameObjectsWithTag("Mission");
+			foreach (GameObject go3 in ems){
+				// Reset per object so the previous point's state does not carry over.
+				jobtexture = jobtexture2;
+				ai = go3.name;
+				if (ai == "Mission Point1"){
+					if (jobmiss1_in){
+						jobtexture = jobtexture3;
+					}
+					if (jobmiss1_out){
+						jobtexture = jobtexture1;
+					}
+			    	drawBlipMission(go3,jobtexture);
+				} else if (ai == "Mission Point2"){
+					if (jobmiss2_in){
+						jobtexture = jobtexture3;
+					}
+					if (jobmiss2_out){
+						jobtexture = jobtexture1;
+					}
+			    	drawBlipMission(go3,jobtexture);
+				} else if (ai == "Mission Point3"){
+					if (jobmiss3_in){
+						jobtexture = jobtexture3;
+					}
+					if (jobmiss3_out){
+						jobtexture = jobtexture1;
+					}
+			    	drawBlipMission(go3,jobtexture);
+				}
+			}
+		}	
+	}
+	public virtual void  setMapLocation (){
+		// Square map whose side is a percentage of screen width. Start calls this, and the values
+		// hold until it is called again.
+		mapWidth = (float)Screen.width*(float)mapSizePercent/(float)100;
+		mapHeight = mapWidth;
+		if(radarLocation==radarLocationValues.topLeft){
+			mapCenter = new Vector2(mapWidth/2,mapHeight/2);
+		}
+		else if(radarLocation == radarLocationValues.topCenter){
+			mapCenter = new Vector2((float)(Screen.width/2),mapHeight/2);
+		}
+		else if(radarLocation == radarLocationValues.topRight){
+			// Inset 10 px from the top and right edges.
+			mapCenter = new Vector2((float)Screen.width-mapWidth/2-10,mapHeight/2+10);
+		}
+		else if(radarLocation == radarLocationValues.middleLeft){
+			mapCenter = new Vector2(mapWidth/2,(float)(Screen.height/2));
+		}
+		else if(radarLocation == radarLocationValues.middleCenter){
+			mapCenter = new Vector2((float)(Screen.width/2),(float)(Screen.height/2));
+		}
+		else if(radarLocation == radarLocationValues.middleRight){
+			mapCenter = new Vector2((float)Screen.width-mapWidth/2,(float)(Screen.height/2));
+		}
+		else if(radarLocation == radarLocationValues.bottomLeft){
+			mapCenter = new Vector2(mapWidth/2,(float)Screen.height-mapHeight/2);
+		}
+		else if(radarLocation == radarLocationValues.bottomCenter){
+			mapCenter = new Vector2((float)(Screen.width/2),(float)Screen.height-mapHeight/2);
+		}
+		else if(radarLocation == radarLocationValues.bottomRight){
+			mapCenter = new Vector2((float)Screen.width-mapWidth/2,(float)Screen.height-mapHeight/2);
+		}
+		else if(radarLocation == radarLocationValues.custom){
+			// Taken as given, in screen pixels.
+			mapCenter = mapCenterCustom;
+		}
+	}
+	public virtual void  Main (){
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Locomotion : MonoBehaviour {
+ 
+	void Start () {
+	}
+ 
+	void Update () {
+
+	}
+}
