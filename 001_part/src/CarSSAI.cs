@@ -60,14 +60,14 @@ public class CarSSAI:MonoBehaviour
 
 	public Transform groundDustEffect; //   ground dust particle effect
 
-	private bool queryUserInput=true;
+	protected bool queryUserInput=true;
 
 	private float engineRPM=0.0f;      // current engine RPM
 	private float steerVelo=0.0f;      // steering velocity
-	private float brake=0.0f;          // current brake applied
-	private float handbrake=0.0f;      // value of the handbrake applied
-	private float steer=0.0f;          // normalized steering angle [-1.0,1.0]
-	private float motor=0.0f;          // normalized throttle value [-1.0, 1.0]
+	protected float brake=0.0f;          // current brake applied
+	protected float handbrake=0.0f;      // value of the handbrake applied
+	protected float steer=0.0f;          // normalized steering angle [-1.0,1.0]
+	protected float motor=0.0f;          // normalized throttle value [-1.0, 1.0]
 	private float skidTime=0.0f;       // time of the skidding
 
 	private bool onGround=false;      // flag of grounding
@@ -504,6 +504,12 @@ public class CarSSAI:MonoBehaviour
 		    motor =-1.0f;
 	    }
 
+		Drive();
+	}
+
+	// drive with the controls set: forces, wheels and engine sound
+	public virtual void Drive()
+	{
 		//  if grounding
 		if (onGround)
 		    HandlePhysics(); // calc physical influence

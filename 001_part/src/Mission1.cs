@@ -26,6 +26,10 @@ public class Mission1 : MonoBehaviour
 	
 	public virtual void Start()
 	{
+		// Mission adds this component while the game runs: the prefabs come from it.
+		MissPoint = Mission.MissPoint;
+		PeaplePrefab = Mission.MissPeaple;
+		animationPrefabs = GetComponent<Mission>().animationPrefabs;
 		ReMissions = GameObject.FindGameObjectsWithTag("ReMission");
 		Radar.mission_time1 = 60*60 + Time.realtimeSinceStartup;
 		Radar.mission_time2 = 60*60 + Time.realtimeSinceStartup;

@@ -111,12 +111,12 @@ public class Zombie : MonoBehaviour {
 		currentAnimations[(int)ZombieSpinalCord.EOutput.HIT_REACTION] = hitReactionsAnimation[Random.Range(0, hitReactionsAnimation.Length)];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.DEATH] = deathsAnimation[Random.Range(0, deathsAnimation.Length)];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.ROTATE] = rotatesAnimation[Random.Range(0, rotatesAnimation.Length)];
-		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_1] = eatAnimations[0];
-		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_2] = eatAnimations[1];
-		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_3] = eatAnimations[2];
+		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_START] = eatAnimations[0];
+		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_LOOP] = eatAnimations[1];
+		currentAnimations[(int)ZombieSpinalCord.EOutput.EAT_END] = eatAnimations[2];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.FALL] = fallAnimation;
 		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_IDLE] = crawlAnimations[0];
-		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_HIT] = crawlAnimations[1];
+		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_DEATH] = crawlAnimations[1];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_MOVE] = crawlAnimations[2];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_ATTACK] = crawlAnimations[3];
 		currentAnimations[(int)ZombieSpinalCord.EOutput.CRAWL_ROTATE] = crawlAnimations[1];
@@ -219,7 +219,7 @@ public class Zombie : MonoBehaviour {
 				if ((spinalCord.Output() == ZombieSpinalCord.EOutput.ATTACK) || (spinalCord.Output() == ZombieSpinalCord.EOutput.CRAWL_ATTACK))
 					StartCoroutine(PlayerHit());
 
-				if (spinalCord.Output() == ZombieSpinalCord.EOutput.EAT_1)
+				if (spinalCord.Output() == ZombieSpinalCord.EOutput.EAT_START)
 				{
 					spinalCord.InputChange(ZombieSpinalCord.EInput.EAT_STARTED, true);
 					eatScript.Inc();
