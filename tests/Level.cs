@@ -46,4 +46,54 @@ static class Level
 		c.acol1 = c.acol2 = c.askid = new AudioClip("clip", 1);
 		return c;
 	}
+
+	static AnimationClip[] Clips(string name, int count)
+	{
+		var clips = new AnimationClip[count];
+		for (int i = 0; i < count; i++) clips[i] = new AnimationClip(name + i, 1);
+		return clips;
+	}
+
+	// A zombie made as Spawn makes one: its prefab copied in, a look with an Animation as its child,
+	// then Init; each clip is named after its state and lasts a second.
+	public static Zombie Zombie(Vector3 position, Transform spawnPoint)
+	{
+		var prefab = Engine.Prefab("Zombie");
+		prefab.tag = "Enemy";
+		prefab.AddComponent<Rigidbody>();
+		var audio = prefab.AddComponent<ZombieAudioPlay>();
+		audio.hitClip = audio.blowClip = new AudioClip("zombie sound", 1);
+		var z = prefab.AddComponent<Zombie>();
+		z.BloodPrefab = Engine.Prefab("Blood");
+		z.idlesAnimation = Clips("idle", 1);
+		z.attacksAnimation = Clips("attack", 1);
+		z.attackPoints = new[] { 0.5f, 0.5f };
+		z.hitReactionsAnimation = Clips("hit", 1);
+		z.deathsAnimation = Clips("death", 1);
+		z.rotatesAnimation = Clips("rotate", 1);
+		z.eatAnimations = Clips("eat", 3);
+		z.crawlAnimations = Clips("crawl", 4);
+		z.fallAnimation = new AnimationClip("fall", 1);
+		z.walksAnimation = Clips("walk", 1);
+		z.widthSteps = new[] { 1f, 0.5f };
+		var look = Engine.Prefab("look");
+		look.AddComponent<Animation>();
+		look.AddComponent<SkinnedMeshRenderer>();
+		var zombie = (Zombie)UnityEngine.Object.Instantiate(z, position, Quaternion.identity);
+		((GameObject)UnityEngine.Object.Instantiate(look)).transform.parent = zombie.transform;
+		zombie.Init(spawnPoint, 5);
+		return zombie;
+	}
+
+	// Food tagged Eat, with its child "Eat Trigger" that counts the eaters.
+	public static GameObject Food(Vector3 position)
+	{
+		var food = Object("Food", position, "Eat");
+		food.AddComponent<Eat>();
+		var trigger = Object("Eat Trigger", position);
+		trigger.AddComponent<Collider>();
+		trigger.AddComponent<CountObjectsScript>();
+		trigger.transform.parent = food.transform;
+		return food;
+	}
 }
