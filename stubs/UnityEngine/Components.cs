@@ -124,16 +124,12 @@ public class Rigidbody : Component
 	}
 }
 
-public class Collider : Component
-{
-	public bool isTrigger;
-}
+public class Collider : Component { }
 
 public struct JointSpring
 {
 	public float spring;
 	public float damper;
-	public float targetPosition;
 }
 
 public struct WheelFrictionCurve
@@ -176,8 +172,6 @@ public class Collision
 
 public struct RaycastHit
 {
-	public Vector3 point;
-	public Vector3 normal;
 	public float distance;
 }
 
@@ -190,7 +184,7 @@ public static class Physics
 		var d = direction.normalized;
 		if (d.y == 0 || origin.y * d.y > 0) return false;
 		float distance = -origin.y / d.y;
-		hitInfo = new RaycastHit { point = origin + d * distance, normal = Vector3.up, distance = distance };
+		hitInfo = new RaycastHit { distance = distance };
 		return true;
 	}
 }

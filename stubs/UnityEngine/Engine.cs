@@ -150,7 +150,7 @@ public static class Engine
 	private static void Each(string method)
 	{
 		foreach (var b in Behaviours())
-			if (b.started && b.enabled && !b.Dead) Call(b, method, null);
+			if (b.started && !b.Dead) Call(b, method, null);
 	}
 
 	internal static IEnumerable<GameObject> Scene() => objects.Where(o => o.InScene).ToList();
@@ -283,7 +283,11 @@ public static class Engine
 			map[c] = made;
 		}
 		foreach (var child in source.transform.children)
-			Clone(child.gameObject, map).transform.parentTransform = copy.transform;
+		{
+			var t = Clone(child.gameObject, map).transform;
+			t.parentTransform = copy.transform;
+			copy.transform.children.Add(t);
+		}
 		return copy;
 	}
 
@@ -325,7 +329,6 @@ public class Time
 {
 	public static float deltaTime => Engine.fixedStep;
 	public static float fixedDeltaTime => Engine.fixedStep;
-	public static float time => (float)Engine.now;
 	public static float realtimeSinceStartup => (float)Engine.now;
 }
 
@@ -342,8 +345,6 @@ public static class Input
 	public static bool pointerDown { get; private set; }
 
 	public static bool GetKeyDown(string name) => down.Contains(name);
-
-	public static bool GetKey(string name) => held.Contains(name);
 
 	public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
 

@@ -57,8 +57,6 @@ public sealed class GameObject : Object
 
 	public Transform transform => ownTransform;
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name)
 	{
 		objectName = name;
@@ -128,8 +126,6 @@ public sealed class GameObject : Object
 		return null;
 	}
 
-	public void SendMessage(string methodName) => SendMessage(methodName, null);
-
 	public void SendMessage(string methodName, object value)
 	{
 		foreach (var c in components.OfType<MonoBehaviour>().ToList())
@@ -177,10 +173,7 @@ public class Component : Object
 	public Collider collider => GetComponent<Collider>();
 }
 
-public class Behaviour : Component
-{
-	public bool enabled = true;
-}
+public class Behaviour : Component { }
 
 public class MonoBehaviour : Behaviour
 {
