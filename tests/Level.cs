@@ -54,9 +54,9 @@ static class Level
 		return clips;
 	}
 
-	// A zombie made as Spawn makes one: its prefab copied in, a look with an Animation as its child,
-	// then Init; each clip is named after its state and lasts a second.
-	public static Zombie Zombie(Vector3 position, Transform spawnPoint)
+	// A zombie prefab as Spawn copies one, with its sounds, blood and a clip a state, each named after
+	// its state and a second long; look is the prefab of its look, with an Animation and a skin.
+	public static Zombie ZombiePrefab(out Transform look)
 	{
 		var prefab = Engine.Prefab("Zombie");
 		prefab.tag = "Enemy";
@@ -76,11 +76,18 @@ static class Level
 		z.fallAnimation = new AnimationClip("fall", 1);
 		z.walksAnimation = Clips("walk", 1);
 		z.widthSteps = new[] { 1f, 0.5f };
-		var look = Engine.Prefab("look");
-		look.AddComponent<Animation>();
-		look.AddComponent<SkinnedMeshRenderer>();
-		var zombie = (Zombie)UnityEngine.Object.Instantiate(z, position, Quaternion.identity);
-		((GameObject)UnityEngine.Object.Instantiate(look)).transform.parent = zombie.transform;
+		var looks = Engine.Prefab("look");
+		looks.AddComponent<Animation>();
+		looks.AddComponent<SkinnedMeshRenderer>();
+		look = looks.transform;
+		return z;
+	}
+
+	// A zombie made as Spawn makes one: the prefab copied in, a look as its child, then Init.
+	public static Zombie Zombie(Vector3 position, Transform spawnPoint)
+	{
+		var zombie = (Zombie)UnityEngine.Object.Instantiate(ZombiePrefab(out var look), position, Quaternion.identity);
+		((Transform)UnityEngine.Object.Instantiate(look)).parent = zombie.transform;
 		zombie.Init(spawnPoint, 5);
 		return zombie;
 	}
