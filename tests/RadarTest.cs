@@ -5,7 +5,7 @@ using Xunit;
 public class RadarTest
 {
 	static string Blips(Texture t) => string.Join(" ", Engine.gui.Where(d => d.texture == t && d.rect.width > 0)
-		.Select(d => Mathf.RoundToInt(d.rect.x + d.rect.width / 2) + "," + Mathf.RoundToInt(d.rect.y + d.rect.height / 2)));
+		.Select(d => System.Math.Round(d.rect.x + d.rect.width / 2) + "," + System.Math.Round(d.rect.y + d.rect.height / 2)));
 
 	[Fact]
 	public void BlipsFollowTheHeadingAndALateClockReloads()

@@ -12,14 +12,7 @@ public struct Vector2
 
 	public static Vector2 zero => new Vector2(0f, 0f);
 
-	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-	public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
-	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
-	public override bool Equals(object other) => other is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
-	public override int GetHashCode() => HashCode.Combine(x, y);
 	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 }
 
@@ -243,12 +236,6 @@ public struct Quaternion
 
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-	public static float Angle(Quaternion a, Quaternion b)
-	{
-		float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-		return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 2.0 * (180.0 / Math.PI));
-	}
-
 	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 		a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 		a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
@@ -278,30 +265,18 @@ public static class Mathf
 	public const float Infinity = float.PositiveInfinity;
 	public const float Deg2Rad = PI / 180f;
 	public const float Rad2Deg = 180f / PI;
-	public const float Epsilon = float.Epsilon;
 
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-	public static float Sqrt(float f) => (float)Math.Sqrt(f);
 	public static float Abs(float f) => Math.Abs(f);
-	public static int Abs(int v) => Math.Abs(v);
 	public static float Min(float a, float b) => a < b ? a : b;
-	public static int Min(int a, int b) => a < b ? a : b;
-	public static float Max(float a, float b) => a > b ? a : b;
-	public static int Max(int a, int b) => a > b ? a : b;
 	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
-	public static int RoundToInt(float f) => (int)Math.Round(f);
 	public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-	public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 	public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
 	public static float Sign(float f) => f >= 0f ? 1f : -1f;
 	public static float Repeat(float t, float length) => t - Floor(t / length) * length;
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static bool Approximately(float a, float b) =>
-		Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 }
 
 public struct Rect
@@ -316,38 +291,15 @@ public struct Rect
 	public float yMax => y + height;
 
 	public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-	public override string ToString() =>
-		string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 }
 
 public struct Color
 {
 	public float r, g, b, a;
 
-	public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
 	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-	public static Color white => new Color(1f, 1f, 1f, 1f);
-	public static Color black => new Color(0f, 0f, 0f, 1f);
-	public static Color red => new Color(1f, 0f, 0f, 1f);
 	public static Color green => new Color(0f, 1f, 0f, 1f);
-	public static Color blue => new Color(0f, 0f, 1f, 1f);
 	public static Color yellow => new Color(1f, 0.92f, 0.016f, 1f);
 	public static Color cyan => new Color(0f, 1f, 1f, 1f);
-	public static Color clear => new Color(0f, 0f, 0f, 0f);
-	public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-
-	public static bool operator ==(Color p, Color q)
-	{
-		float dr = p.r - q.r, dg = p.g - q.g, db = p.b - q.b, da = p.a - q.a;
-		return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-	}
-	public static bool operator !=(Color p, Color q) => !(p == q);
-
-	public override bool Equals(object other) =>
-		other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
-	public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-	public override string ToString() =>
-		string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 }
