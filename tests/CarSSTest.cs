@@ -30,11 +30,15 @@ public class CarSSTest
 	}
 
 	[Fact]
-	public void BelowZeroHealthItStays()
+	public void WithoutUserInputOrBelowZeroHealthItStays()
 	{
 		var car = LoadPlayerCar();
-		CarSS.Health = -0.01f;
+		car.SetEnableUserInput(false);
 		Input.SetAxis("Vertical", 1);
+		Engine.Run(1);
+		Assert.Equal(Vector3.zero, car.transform.position);
+		car.SetEnableUserInput(true);
+		CarSS.Health = -0.01f;
 		Engine.Run(1);
 		Input.SetAxis("Vertical", 0);
 		Assert.Equal(Vector3.zero, car.transform.position);
@@ -54,6 +58,16 @@ public class CarSSTest
 		CarSSAI.Health = 1;
 		missile.Explode();
 		Assert.Equal(0.97f, CarSS.Health, 4);
+		Assert.Equal(1f, CarSSAI.Health);
+	}
+
+	[Fact]
+	public void ItsOwnHardCollisionsLowerThePlayersHealthOnly()
+	{
+		var car = LoadPlayerCar();
+		CarSSAI.Health = 1;
+		car.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, 0, 30) });
+		Assert.Equal(1 - 30f / 10000, CarSS.Health, 5);
 		Assert.Equal(1f, CarSSAI.Health);
 	}
 }

@@ -56,4 +56,29 @@ public class EnemyCarTest
 			Assert.True(Vector3.Distance(marks[i].pos, marks[i - 4].pos) < 1);
 		}
 	}
+
+	[Fact]
+	public void HitsLowerItsHealthAndItSmokesWhenItDies()
+	{
+		LoadRoute(new Vector3(0, 0, 80));
+		car.smokePrefab = Engine.Prefab("smoke");
+		var bumper = Level.Object("Bumper Trigger", Vector3.zero);
+		bumper.transform.parent = player.transform;
+		var other = Level.Object("Bumper Trigger", Vector3.zero);
+		other.transform.parent = car.transform;
+		car.SendMessage("OnTriggerEnter", other.AddComponent<Collider>());
+		Assert.Equal(1f, CarSSAI.Health);
+		car.SendMessage("OnTriggerEnter", bumper.AddComponent<Collider>());
+		Assert.Equal(1 - car.bumberHit, CarSSAI.Health, 5);
+		car.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, 0, 20) });
+		Assert.Equal(1 - car.bumberHit, CarSSAI.Health, 5);
+		Assert.Null(GameObject.Find("smoke(Clone)"));
+		CarSSAI.Health = 0.001f;
+		car.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, 0, 30) });
+		Assert.True(CarSSAI.Health < 0);
+		Assert.Same(car.transform, GameObject.Find("smoke(Clone)").transform.parent);
+		var stopped = car.transform.position;
+		Engine.Run(1);
+		Assert.Equal(stopped, car.transform.position);
+	}
 }
