@@ -62,12 +62,7 @@ void Report(int s)
 
 int Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
-GameObject Obj(string name, float x, float z, string tag = "Untagged")
-{
-	var go = new GameObject(name) { tag = tag };
-	go.transform.position = new Vector3(x, 0, z);
-	return go;
-}
+GameObject Obj(string name, float x, float z, string tag = "Untagged") => Level.Object(name, new Vector3(x, 0, z), tag);
 
 GameObject Child(GameObject parent, string name)
 {
@@ -106,34 +101,9 @@ Transform[] Looks(string name, int n, bool skin) => Enumerable.Range(1, n).Selec
 	return look.transform;
 }).ToArray();
 
-// A car on the ground with four wheel children, a dust effect and its sounds; its script added last.
-T Car<T>(string name, float x, float z, string tag) where T : CarSSAI
-{
-	var car = Obj(name, x, z, tag);
-	car.AddComponent<Rigidbody>().mass = 1500;
-	var w = new Transform[4];
-	for (int i = 0; i < 4; i++)
-	{
-		w[i] = Child(car, "wheel" + i).transform;
-		w[i].localPosition = new Vector3(i % 2 == 0 ? -0.8f : 0.8f, 0.45f, i < 2 ? 1.3f : -1.3f);
-	}
-	var dust = Obj(name + " dust", x, z);
-	dust.AddComponent<ParticleEmitter>();
-	var c = car.AddComponent<T>();
-	c.wheelFL = w[0];
-	c.wheelFR = w[1];
-	c.wheelBL = w[2];
-	c.wheelBR = w[3];
-	c.groundDustEffect = dust.transform;
-	c.acol1 = A("bump");
-	c.acol2 = A("crash");
-	c.askid = A("skid");
-	return c;
-}
-
 void Build()
 {
-	var player = Car<CarSS>("Player", 0, 0, "Player").gameObject;
+	var player = Level.Car<CarSS>("Player", Vector3.zero, "Player").gameObject;
 	Trigger(player, "Main Trigger");
 	Trigger(player, "Bumper Trigger").transform.localPosition = new Vector3(0, 0.5f, 2.2f);
 	var camera = Obj("Main Camera", 0, 0).AddComponent<FollowTransform>();
@@ -151,7 +121,7 @@ void Build()
 	var wp = new[] { (150, 150), (150, 250), (250, 250), (250, 150) }.Select(p => Obj("Waypoint", p.Item1, p.Item2).AddComponent<AutoWayPoint>()).ToArray();
 	for (int i = 0; i < 4; i++) wp[i].connected = new[] { wp[(i + 1) % 4], wp[(i + 3) % 4] };
 	Obj("Skidmarks", 0, 0).AddComponent<Skidmarks>();
-	var enemy = Car<CarSSAI>("Enemy Car", 150, 160, "Enemy");
+	var enemy = Level.Car<CarSSAI>("Enemy Car", new Vector3(150, 0, 160), "Enemy");
 	enemy.smokePrefab = Pre("smoke");
 	enemy.gameObject.AddComponent<EnemyAI>();
 

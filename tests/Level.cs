@@ -5,46 +5,14 @@ using Xunit;
 // The engine's scene is one per process: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Builds the tests' levels through the engine's stand-in.
-static class Level
+// Builds the tests' levels through the engine's stand-in; Object and Car are in example/Level.cs.
+static partial class Level
 {
 	public static void Load(Action build)
 	{
 		Engine.Reset();
 		Engine.RegisterLevel("test", build);
 		Application.LoadLevel("test");
-	}
-
-	public static GameObject Object(string name, Vector3 position, string tag = "Untagged")
-	{
-		var go = new GameObject(name) { tag = tag };
-		go.transform.position = position;
-		return go;
-	}
-
-	// A car on the ground with four wheel children, a dust effect and its sounds; its component is
-	// added last, as the scene holds it.
-	public static T Car<T>(string name, Vector3 position, string tag) where T : CarSSAI
-	{
-		var car = Object(name, position, tag);
-		car.AddComponent<Rigidbody>().mass = 1500;
-		var wheels = new Transform[4];
-		for (int i = 0; i < 4; i++)
-		{
-			wheels[i] = new GameObject("wheel" + i).transform;
-			wheels[i].parent = car.transform;
-			wheels[i].localPosition = new Vector3(i % 2 == 0 ? -0.8f : 0.8f, 0.45f, i < 2 ? 1.3f : -1.3f);
-		}
-		var dust = new GameObject("dust");
-		dust.AddComponent<ParticleEmitter>();
-		var c = car.AddComponent<T>();
-		c.wheelFL = wheels[0];
-		c.wheelFR = wheels[1];
-		c.wheelBL = wheels[2];
-		c.wheelBR = wheels[3];
-		c.groundDustEffect = dust.transform;
-		c.acol1 = c.acol2 = c.askid = new AudioClip("clip", 1);
-		return c;
 	}
 
 	static AnimationClip[] Clips(string name, int count)
