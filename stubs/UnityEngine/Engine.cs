@@ -51,11 +51,8 @@ public static class Engine
 	// Clears the scene, the levels, the clock, the input and the log.
 	public static void Reset()
 	{
-		foreach (var o in objects) o.destroyed = true;
-		objects.Clear();
+		ClearScene();
 		levels.Clear();
-		routines.Clear();
-		destroys.Clear();
 		errors.Clear();
 		gui.Clear();
 		now = 0;
@@ -85,16 +82,21 @@ public static class Engine
 			pendingLevel = name;
 			return;
 		}
-		foreach (var o in objects) o.destroyed = true;
-		objects.Clear();
-		routines.Clear();
-		destroys.Clear();
+		ClearScene();
 		Application.loadedLevelName = name;
 		loading = true;
 		try { levels[name](); }
 		finally { loading = false; }
 		foreach (var b in Behaviours())
 			if (!b.awoken) Wake(b);
+	}
+
+	private static void ClearScene()
+	{
+		foreach (var o in objects) o.destroyed = true;
+		objects.Clear();
+		routines.Clear();
+		destroys.Clear();
 	}
 
 	// Runs frames until that much simulated time has passed or Application.Quit ends the run.

@@ -16,18 +16,16 @@ public class GUI
 		offset = Vector2.zero;
 	}
 
-	internal static void Record(Rect rect, Texture texture, string text)
+	// Keeps what was drawn at its screen rect, which it returns.
+	internal static Rect Record(Rect rect, Texture texture, string text)
 	{
 		rect.x += offset.x;
 		rect.y += offset.y;
 		Engine.gui.Add(new Engine.Drawn { rect = rect, texture = texture, text = text });
+		return rect;
 	}
 
-	private static bool Pointed(Rect rect, Texture image, bool pressed)
-	{
-		Record(rect, image, null);
-		return pressed && new Rect(rect.x + offset.x, rect.y + offset.y, rect.width, rect.height).Contains(Input.pointer);
-	}
+	private static bool Pointed(Rect rect, Texture image, bool pressed) => Record(rect, image, null).Contains(Input.pointer) && pressed;
 
 	public static void DrawTexture(Rect position, Texture image) => Record(position, image, null);
 
