@@ -69,7 +69,6 @@ public class MissionTest
 	[Fact]
 	public void MissionStartMakesThePointsWithTheirTriggers()
 	{
-		MissionStart.MissionNumber = 0;
 		Level.Load(() =>
 		{
 			Player(new Vector3(0, 0, -50));
@@ -87,5 +86,8 @@ public class MissionTest
 		Assert.True(Radar.jobmiss2_in);
 		point.SendMessage("OnTriggerExit", mainTrigger);
 		Assert.False(Radar.jobmiss2_in);
+		Application.LoadLevel("test");
+		Engine.Frame();
+		for (int i = 1; i <= 3; i++) Assert.NotNull(GameObject.Find("Mission Point" + i));
 	}
 }

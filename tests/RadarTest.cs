@@ -48,5 +48,8 @@ public class RadarTest
 		Radar.mission_time2 = Time.realtimeSinceStartup - 5;
 		Engine.Frame();
 		Assert.Equal(2, loads);
+		// the reloaded level has its full 150 s again
+		Engine.Run(160);
+		Assert.Equal(3, loads);
 	}
 }

@@ -207,6 +207,8 @@ public class CarSSAI:MonoBehaviour
 		float ave=0;
 
 		onGround=false;
+		// The skid sound follows the wheel that skids most.
+		SkidAudioSource.volume= 0;
 		foreach (WheelData t in wheels)
 		{
 
@@ -258,12 +260,11 @@ public class CarSSAI:MonoBehaviour
 					                                     grounded.normal,
 					                                      (thisSlip-0.75f)*0.7f,t.lastSkidMark);
 					// and skid sound	                      
-					SkidAudioSource.volume = thisSlip;
+					SkidAudioSource.volume = Mathf.Max(SkidAudioSource.volume, thisSlip);
 				}
 				else // otherwise don't draw skidmarks
 				{
 					t.lastSkidMark=-1;
-					SkidAudioSource.volume= 0;
 				}
 			}
 			else // also don't draw skidmarks
@@ -571,7 +572,8 @@ public class CarSSAI:MonoBehaviour
   		Health-=hit;
 
        
-		if(Health<0)
+		// Smoke starts once, on the hit that takes the health below zero.
+		if(Health<0 && Health+hit>=0)
 		{
 			 GameObject go=(GameObject)Instantiate(smokePrefab);
 			 go.transform.parent=transform;

@@ -19,9 +19,10 @@ public class MissionStart : UnityEngine.MonoBehaviour
 	{
 		ReMissions = UnityEngine.GameObject.FindGameObjectsWithTag("ReMission");
 		Missions = UnityEngine.GameObject.FindGameObjectsWithTag("Mission");
-		Radar.mission_time1 = 60*10*6;
-		Radar.mission_time2 = 60*5;
-		Radar.mission_time3 = 60*7 + 30;
+		MissionNumber = 0;
+		Radar.mission_time1 = 60*10*6 + UnityEngine.Time.realtimeSinceStartup;
+		Radar.mission_time2 = 60*5 + UnityEngine.Time.realtimeSinceStartup;
+		Radar.mission_time3 = 60*7 + 30 + UnityEngine.Time.realtimeSinceStartup;
 		if(Missions.Length < MissionCol)
 		{
 			int i = Missions.Length;

@@ -47,10 +47,10 @@ public class Radar : MonoBehaviour {
 	public virtual void  Start (){
 		setMapLocation();
 		missionStart = true;
-		// These are deadlines in seconds on the Time.realtimeSinceStartup clock, not durations.
-		mission_time1 = (float)450;
-		mission_time2 = (float)300;
-		mission_time3 = (float)150;
+		// Deadlines on the Time.realtimeSinceStartup clock, set from now so a reloaded level gets its full time.
+		mission_time1 = (float)450 + Time.realtimeSinceStartup;
+		mission_time2 = (float)300 + Time.realtimeSinceStartup;
+		mission_time3 = (float)150 + Time.realtimeSinceStartup;
 		jobmiss1 = true;
 		jobmiss2 = true;
 		jobmiss3 = true;

@@ -271,6 +271,7 @@ public static class Mathf
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	public static float Abs(float f) => Math.Abs(f);
 	public static float Min(float a, float b) => a < b ? a : b;
+	public static float Max(float a, float b) => a > b ? a : b;
 	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 	public static float Floor(float f) => (float)Math.Floor(f);
 	public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
