@@ -30,6 +30,13 @@ public class PeapleoutTest
 		Engine.Run(2);
 		Assert.True(Off(r) > 120 && Vector3.Angle(r.transform.forward, Vector3.right) < 40);
 		Assert.True(Off(l) < 2);
+		// the car turns, the building 0.7 degrees off straight behind it: l steps aside, then heads back once out
+		GameObject.Find("Player").transform.rotation = Quaternion.Euler(0, 102, 0);
+		Engine.Run(2);
+		Assert.True(Off(l) > 90);
+		l.SendMessage("OnTriggerExit", main);
+		Engine.Run(2);
+		Assert.True(Off(l) < 2);
 		var c = new Collision { collider = b, gameObject = b.gameObject };
 		r.SendMessage("OnCollisionEnter", c);
 		l.SendMessage("OnCollisionEnter", c);

@@ -19,11 +19,12 @@ public class ZombieHitTest
 		});
 		z1.minHealth = z1.maxHealth = z2.minHealth = z2.maxHealth = 90;
 		Engine.Frame();
-		// Hit = v^2 * 2000 / 2 / 10000 against health 90, crawling from 30.
+		// Hit = v^2 * 2000 / 2 / 10000 against health 90, crawling from 30; the car's speed counts as it enters.
 		void Hit(Zombie z, float v)
 		{
-			z.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = Vector3.forward * v, gameObject = player });
+			player.rigidbody.velocity = Vector3.forward * -v;
 			z.SendMessage("OnTriggerEnter", trigger);
+			player.rigidbody.velocity = Vector3.zero;
 		}
 		Hit(z1, 1);
 		Assert.Null(GameObject.Find("Blood(Clone)"));
@@ -40,7 +41,7 @@ public class ZombieHitTest
 		Assert.StartsWith("crawl", anim.playing);
 		Hit(z1, 25);
 		Engine.Run(4.8f);
-		Assert.Equal("death0", anim.playing);
+		Assert.Equal("crawl1", anim.playing);
 		Assert.True(z1 != null);
 		Engine.Run(1.3f);
 		Assert.True(z1 == null);

@@ -73,13 +73,12 @@ public class Peapleout : MonoBehaviour
                 // away. Every other walker keeps heading for the building.
                 if (gameObject.name == "peapleR")
                 {
-                    // The Slerp fraction below comes from the angle to targetVect, not to
-                    // targetRotation.
-                    float angle = Vector3.Angle(thisTransform.forward, targetVect);
+                    // The Slerp fraction below comes from the angle to the chosen heading.
+                    float angle = Vector3.Angle(thisTransform.forward, player.right);
                     Quaternion targetRotation = Quaternion.LookRotation(player.right);
                     if (angle1 > 90)
                     {
-                        angle = Vector3.Angle(thisTransform.forward, targetVect);
+                        angle = Vector3.Angle(thisTransform.forward, player.forward * -1);
                         targetRotation = Quaternion.LookRotation(player.forward * -1);
                     }
                     targetRotation.x = 0;
@@ -113,11 +112,11 @@ public class Peapleout : MonoBehaviour
                 // forward, or to its left when the car heads away.
                 if (gameObject.name == "peapleL")
                 {
-                    float angle = Vector3.Angle(thisTransform.forward, targetVect);
+                    float angle = Vector3.Angle(thisTransform.forward, player.forward);
                     Quaternion targetRotation = Quaternion.LookRotation(player.forward);
                     if (angle1 > 90)
                     {
-                        angle = Vector3.Angle(thisTransform.forward, targetVect);
+                        angle = Vector3.Angle(thisTransform.forward, player.right * -1);
                         targetRotation = Quaternion.LookRotation(player.right * -1);
                     }
                     targetRotation.x = 0;
@@ -189,9 +188,8 @@ public class Peapleout : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        // Leaving resumes the walk to the building under the same margin. If the margin fails at
-        // exit, the walker keeps stepping aside.
-        if ((other.collider.name == "Main Trigger") && (Mathf.Abs(distL-distR) > 0.2)) peaple_car = true;
+        // Leaving always resumes the walk to the building.
+        if (other.collider.name == "Main Trigger") peaple_car = true;
     }
 
     /// <summary>

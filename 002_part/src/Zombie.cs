@@ -57,6 +57,7 @@ public class Zombie : MonoBehaviour {
 	private float attackPoint;
 	private string currentAnimationName;
 	private bool onBumper;
+	private bool eatCounted;
 	private ZombieBrain brain;
 	private ZombieSpinalCord spinalCord;
 	private ZombieAudioPlay audioPlay;
@@ -207,12 +208,12 @@ public class Zombie : MonoBehaviour {
 			{
 				brain.InputChange(ZombieBrain.EInput.CRAWL, true);			
 				spinalCord.InputChange(ZombieSpinalCord.EInput.CRAWL, true);
-				velocity = widthSteps[widthSteps.Length - 1] / crawlAnimations[1].length;
+				velocity = widthSteps[widthSteps.Length - 1] / crawlAnimations[2].length;
 				attackPoint = attackPoints[attackPoints.Length - 1];
 			}
 			
 			
-			if (spinalCord.Output() != ZombieSpinalCord.EOutput.DEATH)
+			if (spinalCord.Output() != ZombieSpinalCord.EOutput.DEATH && spinalCord.Output() != ZombieSpinalCord.EOutput.CRAWL_DEATH)
 			{
 				if (onBumper)				Hit();
 				
@@ -223,6 +224,7 @@ public class Zombie : MonoBehaviour {
 				{
 					spinalCord.InputChange(ZombieSpinalCord.EInput.EAT_STARTED, true);
 					eatScript.Inc();
+					eatCounted = true;
 				}
 				else if(((brain.Output() != ZombieBrain.EOutput.EATER)) && spinalCord.GetInput(ZombieSpinalCord.EInput.EAT_STARTED))
 				{
@@ -264,6 +266,7 @@ public class Zombie : MonoBehaviour {
 		if ("Main Trigger" == name)
 		{
 			brain.InputChange(ZombieBrain.EInput.NEAR_PLAYER, true);
+			energy = ((player.rigidbody.velocity - rigidbody.velocity).sqrMagnitude * player.rigidbody.mass) / 2;
 			Hit();
 		}
 
@@ -291,7 +294,8 @@ public class Zombie : MonoBehaviour {
 		
 		if ("Eat Trigger" == name)
 		{
-			eatScript.Dec();
+			if (eatCounted)		eatScript.Dec();
+			eatCounted = false;
 			brain.InputChange(ZombieBrain.EInput.NEAR_EAT, false);	
 		}
 	}
@@ -321,7 +325,8 @@ public class Zombie : MonoBehaviour {
 
 
 	void OnCollisionEnter(Collision collision) {         
-		energy = (collision.relativeVelocity.magnitude * collision.relativeVelocity.magnitude * player.rigidbody.mass) / 2;		
+		if (collision.gameObject == player)
+			energy = (collision.relativeVelocity.magnitude * collision.relativeVelocity.magnitude * player.rigidbody.mass) / 2;		
 		if (collision.gameObject.name != "terrain")
 			brain.InputChange(ZombieBrain.EInput.COLLISION, true);
 	}         

@@ -128,7 +128,8 @@ public class ZombieSpinalCord
 
         if( brainOutput == ZombieBrain.EOutput.DEADER )
         {
-            output = ZombieSpinalCord.EOutput.DEATH;
+            if (!inputs[(int)EInput.CRAWL]) output = ZombieSpinalCord.EOutput.DEATH;
+            else output = ZombieSpinalCord.EOutput.CRAWL_DEATH;
         }
         else if ((oldOutput == ZombieSpinalCord.EOutput.EAT_LOOP || oldOutput == ZombieSpinalCord.EOutput.EAT_START)
             && brainOutput != ZombieBrain.EOutput.EATER)
