@@ -1,7 +1,7 @@
 using UnityEngine;
 [System.Serializable]
 public class EnemyAI : MonoBehaviour {
-	public bool isChasing = new bool();
+	public bool isChasing;
 	public float seeDistance = 50;
 	public virtual void  Start (){
 	}

@@ -6,7 +6,7 @@ public class Radar : MonoBehaviour {
 	public Texture blipEnemy;
 	public Texture blipMission;
 	public Texture radarBG;
-	public Rect windowRect = new Rect((float)50, (float)50, (float)100, (float)100);
+	public Rect windowRect = new Rect(50, 50, 100, 100);
 	/// <summary>
 	/// Static, so shared by every Radar; jobtext1-3 copy it once at field initialisation.
 	/// </summary>
@@ -29,28 +29,28 @@ public class Radar : MonoBehaviour {
 	static public bool jobmiss1_out;
 	static public bool jobmiss2_out;
 	static public bool jobmiss3_out;
-	static public float mission_time1 = (float)1000;
-	static public float mission_time2 = (float)600;
-	static public float mission_time3 = (float)300;
-	public bool missionStart = new bool();
-	public float TimeMissLevel = new float();
+	static public float mission_time1 = 1000;
+	static public float mission_time2 = 600;
+	static public float mission_time3 = 300;
+	public bool missionStart;
+	public float TimeMissLevel;
 	public Transform centerObject;
 	public float mapScale = 0.3f;
 	public int mapSizePercent = 15;
-	public bool checkAIscript = new bool();
+	public bool checkAIscript;
 	public string enemyTag = "Enemy";
 	public radarLocationValues radarLocation = radarLocationValues.bottomLeft;
-	private float mapWidth = new float();
-	private float mapHeight = new float();
+	private float mapWidth;
+	private float mapHeight;
 	private Vector2 mapCenter = new Vector2();
 	public Vector2 mapCenterCustom = new Vector2();
 	public virtual void  Start (){
 		setMapLocation();
 		missionStart = true;
 		// Deadlines on the Time.realtimeSinceStartup clock, set from now so a reloaded level gets its full time.
-		mission_time1 = (float)450 + Time.realtimeSinceStartup;
-		mission_time2 = (float)300 + Time.realtimeSinceStartup;
-		mission_time3 = (float)150 + Time.realtimeSinceStartup;
+		mission_time1 = 450 + Time.realtimeSinceStartup;
+		mission_time2 = 300 + Time.realtimeSinceStartup;
+		mission_time3 = 150 + Time.realtimeSinceStartup;
 		jobmiss1 = true;
 		jobmiss2 = true;
 		jobmiss3 = true;
@@ -69,12 +69,12 @@ public class Radar : MonoBehaviour {
 		if(this.missionStart){
 			// Panel size is capped at 250x100. Example: 1280 px screen at 15% gives a 192 px map,
 			// so the panel is 144x96.
-			if(mapWidth*3/4>=(float)250){windowRect.width = (float)250;}
+			if(mapWidth*3/4>=250){windowRect.width = 250;}
 			else{windowRect.width = mapWidth*3/4;}
-			if(mapHeight/2>=(float)100){windowRect.height = (float)100;}
+			if(mapHeight/2>=100){windowRect.height = 100;}
 			else{windowRect.height = mapHeight/2;}
 			windowRect.x = mapCenter.x+mapWidth*3/4;
-			windowRect.y = (float)5;
+			windowRect.y = 5;
 			jobmissss = jobmiss1_in;
 			if(jobmiss1 || jobmiss2 || jobmiss3){
 				int mt = 0;
@@ -232,7 +232,7 @@ public class Radar : MonoBehaviour {
 	    blipX*=mapScale;
 	    blipY*=mapScale;
 	    // 10 px blip centred on its position.
-	    GUI.DrawTexture(new Rect(mapCenter.x+blipX-5,mapCenter.y+blipY-5,(float)10,(float)10),(Texture)aTexture);
+	    GUI.DrawTexture(new Rect(mapCenter.x+blipX-5,mapCenter.y+blipY-5,10,10),(Texture)aTexture);
 	}
 	public virtual void  DrawBlipsForEnemies (){
 		var ems = GameObject.FindGameObjectsWithTag(enemyTag);
@@ -279,35 +279,35 @@ public class Radar : MonoBehaviour {
 	public virtual void  setMapLocation (){
 		// Square map whose side is a percentage of screen width. Start calls this, and the values
 		// hold until it is called again.
-		mapWidth = (float)Screen.width*(float)mapSizePercent/(float)100;
+		mapWidth = (float)Screen.width*mapSizePercent/100;
 		mapHeight = mapWidth;
 		if(radarLocation==radarLocationValues.topLeft){
 			mapCenter = new Vector2(mapWidth/2,mapHeight/2);
 		}
 		else if(radarLocation == radarLocationValues.topCenter){
-			mapCenter = new Vector2((float)(Screen.width/2),mapHeight/2);
+			mapCenter = new Vector2(Screen.width/2,mapHeight/2);
 		}
 		else if(radarLocation == radarLocationValues.topRight){
 			// Inset 10 px from the top and right edges.
-			mapCenter = new Vector2((float)Screen.width-mapWidth/2-10,mapHeight/2+10);
+			mapCenter = new Vector2(Screen.width-mapWidth/2-10,mapHeight/2+10);
 		}
 		else if(radarLocation == radarLocationValues.middleLeft){
-			mapCenter = new Vector2(mapWidth/2,(float)(Screen.height/2));
+			mapCenter = new Vector2(mapWidth/2,Screen.height/2);
 		}
 		else if(radarLocation == radarLocationValues.middleCenter){
-			mapCenter = new Vector2((float)(Screen.width/2),(float)(Screen.height/2));
+			mapCenter = new Vector2(Screen.width/2,Screen.height/2);
 		}
 		else if(radarLocation == radarLocationValues.middleRight){
-			mapCenter = new Vector2((float)Screen.width-mapWidth/2,(float)(Screen.height/2));
+			mapCenter = new Vector2(Screen.width-mapWidth/2,Screen.height/2);
 		}
 		else if(radarLocation == radarLocationValues.bottomLeft){
-			mapCenter = new Vector2(mapWidth/2,(float)Screen.height-mapHeight/2);
+			mapCenter = new Vector2(mapWidth/2,Screen.height-mapHeight/2);
 		}
 		else if(radarLocation == radarLocationValues.bottomCenter){
-			mapCenter = new Vector2((float)(Screen.width/2),(float)Screen.height-mapHeight/2);
+			mapCenter = new Vector2(Screen.width/2,Screen.height-mapHeight/2);
 		}
 		else if(radarLocation == radarLocationValues.bottomRight){
-			mapCenter = new Vector2((float)Screen.width-mapWidth/2,(float)Screen.height-mapHeight/2);
+			mapCenter = new Vector2(Screen.width-mapWidth/2,Screen.height-mapHeight/2);
 		}
 		else if(radarLocation == radarLocationValues.custom){
 			// Taken as given, in screen pixels.

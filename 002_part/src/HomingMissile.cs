@@ -62,7 +62,7 @@ public class HomingMissile : MonoBehaviour
 	{
 		var go = new GameObject("One shot audio");
 		go.transform.position = position;
-		var source = (AudioSource) go.AddComponent<AudioSource>();
+		var source = go.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.volume = volume;
 		source.rolloffMode = AudioRolloffMode.Linear;

@@ -67,7 +67,7 @@ public class Peapleint : MonoBehaviour
 	{
 		var go = new GameObject("One shot audio");
 		go.transform.position = position;
-		var source = (AudioSource) go.AddComponent<AudioSource>();
+		var source = go.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.volume = volume;
 		source.rolloffMode = AudioRolloffMode.Linear;

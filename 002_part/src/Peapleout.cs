@@ -167,7 +167,7 @@ public class Peapleout : MonoBehaviour
 	{
 		var go = new GameObject("One shot audio");
 		go.transform.position = position;
-		var source = (AudioSource) go.AddComponent<AudioSource>();
+		var source = go.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.volume = volume;
 		source.rolloffMode = AudioRolloffMode.Linear;
