@@ -104,7 +104,7 @@ public class CarSSAI:MonoBehaviour
 
 	// Getting control strings
 	public virtual void GetControlString(GUIText gui){
-		 gui.text="Use arrow keys to control the jeep,"+System.Convert.ToChar(10)
+		 gui.text="Use arrow keys to control the jeep,\n"
 	             +"space for handbrake.";
 	}
 
@@ -447,9 +447,9 @@ public class CarSSAI:MonoBehaviour
 			if (targetSteerVelo>steerVelo) steerVelo=targetSteerVelo; 
 		}
 		
-		// steerVelo is in radians per step, and the constant converts it to degrees.
+		// steerVelo is in radians per step; Rotate takes degrees.
 		steerVelo=Mathf.Clamp(steerVelo,-maxRotate,maxRotate);
-		transform.Rotate(Vector3.up*steerVelo*57.29578f);
+		transform.Rotate(Vector3.up*steerVelo*Mathf.Rad2Deg);
 	
 	}
 	
@@ -481,10 +481,10 @@ public class CarSSAI:MonoBehaviour
 
         // This is the target bearing relative to the heading, offset by -90 degrees. So sin is
         // minus the cosine of that bearing, and cos is its sine.
-        var deg=Mathf.Atan2(qX,qZ)*57.29578f-270-trans.eulerAngles.y;
+        var deg=Mathf.Atan2(qX,qZ)*Mathf.Rad2Deg-270-trans.eulerAngles.y;
         
-        var qCosYrad =Mathf.Cos(deg*0.017453292f);
-        var qSinYrad =Mathf.Sin(deg*0.017453292f);
+        var qCosYrad =Mathf.Cos(deg*Mathf.Deg2Rad);
+        var qSinYrad =Mathf.Sin(deg*Mathf.Deg2Rad);
         
        
 		brake      = 0.0f;
@@ -578,7 +578,7 @@ public class CarSSAI:MonoBehaviour
 			 GameObject go=(GameObject)Instantiate(smokePrefab);
 			 go.transform.parent=transform;
 			 go.transform.localPosition= new Vector3(0,1.0f,2.7f);
-			 go.transform.localRotation= new Quaternion(0,0,0,1); 
+			 go.transform.localRotation= Quaternion.identity; 
 		}
  	}
 
@@ -604,10 +604,10 @@ public class CarSSAI:MonoBehaviour
 		    var qX=pos.x-targetPos.x;
 		    var qZ=pos.z-targetPos.z;
 
-            var deg=Mathf.Atan2(qX,qZ)*57.29578f-270-trans.eulerAngles.y;
+            var deg=Mathf.Atan2(qX,qZ)*Mathf.Rad2Deg-270-trans.eulerAngles.y;
             
-            var qCosYrad =Mathf.Cos(deg*0.017453292f);
-            var qSinYrad =Mathf.Sin(deg*0.017453292f);
+            var qCosYrad =Mathf.Cos(deg*Mathf.Deg2Rad);
+            var qSinYrad =Mathf.Sin(deg*Mathf.Deg2Rad);
             if(dwayPoint<dist && nextWaypoint!=currentWaypoint)
             	if(qSinYrad<0) {
 			        closest =nextWaypoint;

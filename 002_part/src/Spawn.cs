@@ -55,7 +55,7 @@ public class Spawn : MonoBehaviour {
 						Transform newZombieAnimation = Instantiate(zombiePrefabs[Random.Range(0, zombiePrefabs.Length)]) as Transform;
 						newZombieAnimation.parent = newZombie;
 						newZombieAnimation.localPosition = new Vector3(0, -1, 0);
-						newZombieAnimation.localRotation = new Quaternion(0, 0, 0, 1);	
+						newZombieAnimation.localRotation = Quaternion.identity;	
 						newZombie.gameObject.GetComponent<Zombie>().Init(spawnPoint, spawnPoint.localScale.z);
 					}
 					if(Random.Range(0, 2) == 0){
@@ -64,8 +64,8 @@ public class Spawn : MonoBehaviour {
 						Transform newEat = Instantiate(eatPrefab, NewPosition(spawnPoint), Quaternion.Euler(0, newAngle, 0)) as Transform;
 						Transform newEatAnimation = Instantiate(eatPrefabs[Random.Range(0, eatPrefabs.Length)]) as Transform;
 						newEatAnimation.parent = newEat;
-						newEatAnimation.localPosition = new Vector3(0, 0, 0);
-						newEatAnimation.localRotation = new Quaternion(0, 0, 0, 1);
+						newEatAnimation.localPosition = Vector3.zero;
+						newEatAnimation.localRotation = Quaternion.identity;
 						newEatAnimation.animation.clip = eatAnimationClips[Random.Range(0, eatAnimationClips.Length)];
 						newEatAnimation.GetComponentInChildren<Animation>().CrossFade(newEatAnimation.animation.clip.name);
 					}

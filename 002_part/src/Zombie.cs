@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class Zombie : MonoBehaviour {
 	
-	private Vector3 virtualPurpose = new Vector3(0.0f, 0.0f, 0.0f);
+	private Vector3 virtualPurpose = Vector3.zero;
 	public GameObject firePrefab;
 	public GameObject BloodPrefab;
 	public AnimationClip[] arisesAnimation;
@@ -402,7 +402,7 @@ public class Zombie : MonoBehaviour {
 			}
 			else
 			{
-				rigidbody.velocity = new Vector3(0, 0, 0);
+				rigidbody.velocity = Vector3.zero;
 				if (!spinalCord.GetInput(ZombieSpinalCord.EInput.ROTATE))	spinalCord.InputChange(ZombieSpinalCord.EInput.ROTATE, true);
 			}
 		}

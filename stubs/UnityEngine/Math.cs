@@ -264,7 +264,7 @@ public static class Mathf
 	public const float PI = (float)Math.PI;
 	public const float Infinity = float.PositiveInfinity;
 	public const float Deg2Rad = PI / 180f;
-	public const float Rad2Deg = 180f / PI;
+	public const float Rad2Deg = 1f / Deg2Rad;
 
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
