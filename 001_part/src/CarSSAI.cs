@@ -85,8 +85,7 @@ public class CarSSAI:MonoBehaviour
 
 
 	public virtual AudioSource AudioSkidCreate (AudioClip clip) {
-            GameObject obj;
-            obj = new GameObject("AudioSkid");
+            GameObject obj = new GameObject("AudioSkid");
             obj.transform.parent=transform;
             obj.transform.position=obj.transform.parent.position;
             AudioSource sorce=(AudioSource)obj.AddComponent(typeof(AudioSource));
@@ -126,8 +125,7 @@ public class CarSSAI:MonoBehaviour
 		SkidAudioSource=AudioSkidCreate(this.askid);
 
 		wheels=new WheelData[4];
-		int i;
-		for (i=0;i<4;i++) wheels[i]=new WheelData();
+		for (int i=0;i<4;i++) wheels[i]=new WheelData();
 
 		//  assign the assisting wheel object to wheel datas
 		wheels [0].graphic=wheelFL;
@@ -227,10 +225,8 @@ public class CarSSAI:MonoBehaviour
 			ave+=thisSlip;
 
 			WheelHit grounded;
-			WheelCollider go_gi=null;
-			go_gi=t.coll;
 			
-			if (go_gi.GetGroundHit(out grounded)) // if grounding
+			if (t.coll.GetGroundHit(out grounded)) // if grounding
 			{
 				// This places the wheel centre one radius above the contact point, measured along
 				// the car's up axis.

@@ -51,7 +51,7 @@ public class Mission1 : MonoBehaviour
 			foreach (GameObject MissonRe in ReMissions) {
 				if( MissonRe.name == ("ReMission1_" + i))
 				{
-					pos = new Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
+					pos = MissonRe.transform.position;
 					rot = MissonRe.transform.rotation;
 					NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 					NewNission.name = "Mission Point" + i; 
@@ -103,7 +103,6 @@ public class Mission1 : MonoBehaviour
 						CarSS.knjmpvj = true;
 						if(Peaples.Length < 4 && curmisstime > 0 && curmisstime <= missLimit )
 						{
-							i = Peaples.Length;
 							for ( i=Peaples.Length; i < (Peaples.Length + 2); i++)
 							{
 								Vector3 RSgiver = player.transform.position+player.transform.right * 1.35f + player.transform.up * 0.3f;
@@ -168,7 +167,7 @@ public class Mission1 : MonoBehaviour
 							foreach (GameObject MissonRe in ReMissions) {
 							if( MissonRe.name == ("ReMission1_" + 4))
 								{
-									pos = new Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
+									pos = MissonRe.transform.position;
 									rot = MissonRe.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point1";
@@ -207,7 +206,7 @@ public class Mission1 : MonoBehaviour
 							foreach (GameObject MissonRe in ReMissions) {
 							if( MissonRe.name == ("ReMission1_" + 4))
 								{
-									pos = new Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
+									pos = MissonRe.transform.position;
 									rot = MissonRe.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point2";
@@ -246,7 +245,7 @@ public class Mission1 : MonoBehaviour
 							foreach (GameObject MissonRe in ReMissions) {
 							if( MissonRe.name == ("ReMission1_" + 4))
 								{
-									pos = new Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
+									pos = MissonRe.transform.position;
 									rot = MissonRe.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point3";

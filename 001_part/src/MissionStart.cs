@@ -32,9 +32,7 @@ public class MissionStart : UnityEngine.MonoBehaviour
 				foreach (UnityEngine.GameObject MissonRe in ReMissions) {
 				if( MissonRe.name == ("ReMission" + MissionNumber))
 					{
-						var pos = new UnityEngine.Vector3(MissonRe.transform.position.x, MissonRe.transform.position.y, MissonRe.transform.position.z);
-						var rot = MissonRe.transform.rotation;
-						var NewNission = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mission, pos, rot);
+						var NewNission = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mission, MissonRe.transform.position, MissonRe.transform.rotation);
 						NewNission.name = "Mission Point"+ MissionNumber;
 						NewNission.AddComponent("MissionTrigger1");
 					}
