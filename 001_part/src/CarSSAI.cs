@@ -88,12 +88,12 @@ public class CarSSAI:MonoBehaviour
             GameObject obj = new GameObject("AudioSkid");
             obj.transform.parent=transform;
             obj.transform.position=obj.transform.parent.position;
-            AudioSource sorce=(AudioSource)obj.AddComponent(typeof(AudioSource));
-            sorce.clip=clip;
-            sorce.volume=0.0f;
-            sorce.loop = true;
-            sorce.Play();
-            return sorce;
+            AudioSource source=(AudioSource)obj.AddComponent(typeof(AudioSource));
+            source.clip=clip;
+            source.volume=0.0f;
+            source.loop = true;
+            source.Play();
+            return source;
         }
 
 	// Getting status
@@ -224,13 +224,13 @@ public class CarSSAI:MonoBehaviour
 			
 			ave+=thisSlip;
 
-			WheelHit grounded;
+			WheelHit groundHit;
 			
-			if (t.coll.GetGroundHit(out grounded)) // if grounding
+			if (t.coll.GetGroundHit(out groundHit)) // if grounding
 			{
 				// This places the wheel centre one radius above the contact point, measured along
 				// the car's up axis.
-				float newY=t.graphic.localPosition.y-(Vector3.Dot(t.graphic.position-grounded.point,transform.up)-t.coll.radius);
+				float newY=t.graphic.localPosition.y-(Vector3.Dot(t.graphic.position-groundHit.point,transform.up)-t.coll.radius);
 				Vector3 localPosition=t.graphic.localPosition;
 				localPosition.y=newY;
 				t.graphic.localPosition=localPosition;
@@ -238,7 +238,7 @@ public class CarSSAI:MonoBehaviour
 				if (thisSlip>0.5f) // if dust 
 				{
 					//   emmit dust
-					groundDustEffect.position=grounded.point;
+					groundDustEffect.position=groundHit.point;
 					groundDustEffect.particleEmitter.worldVelocity=rigidbody.velocity*0.5f;
 					
 					// Dust emission starts at slip 0.5. A slip of 1.0 gives an emission of 1.5.
@@ -252,8 +252,8 @@ public class CarSSAI:MonoBehaviour
 				if (thisSlip>0.75f && skidmarks!=null)  // if skids
 				{
 					// draw skidmarks
-					t.lastSkidMark=skidmarks.AddSkidMark(grounded.point,
-					                                     grounded.normal,
+					t.lastSkidMark=skidmarks.AddSkidMark(groundHit.point,
+					                                     groundHit.normal,
 					                                      (thisSlip-0.75f)*0.7f,t.lastSkidMark);
 					// and skid sound	                      
 					SkidAudioSource.volume = Mathf.Max(SkidAudioSource.volume, thisSlip);

@@ -19,11 +19,11 @@ public static int MissNumber=0;
 	 
     public virtual void Update()
 	{
-		GameObject[] arr = GameObject.FindGameObjectsWithTag("Mission");
+		GameObject[] missions = GameObject.FindGameObjectsWithTag("Mission");
 
 		// The next mission starts only when no object tagged Mission remains. MissNumber is static
 		// and starts at 0, so the first component added is Mission1.
-		if(arr.Length==0 && MissNumber<MaxnumberMiss)
+		if(missions.Length==0 && MissNumber<MaxnumberMiss)
 		{
 			if(gameObject.GetComponent("Mission"+MissNumber))//  destoroy each mission
 		            Destroy(gameObject.GetComponent("Mission"+MissNumber));

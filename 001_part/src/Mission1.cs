@@ -48,11 +48,11 @@ public class Mission1 : MonoBehaviour
 		for( j=0; j<3; j++)
 		{
 			i ++;
-			foreach (GameObject MissonRe in ReMissions) {
-				if( MissonRe.name == ("ReMission1_" + i))
+			foreach (GameObject reMission in ReMissions) {
+				if( reMission.name == ("ReMission1_" + i))
 				{
-					pos = MissonRe.transform.position;
-					rot = MissonRe.transform.rotation;
+					pos = reMission.transform.position;
+					rot = reMission.transform.rotation;
 					NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 					NewNission.name = "Mission Point" + i; 
 				}
@@ -84,11 +84,11 @@ public class Mission1 : MonoBehaviour
 			int i = 0;
 			curmiss_out = Radar.jobmiss1_out;
 			GameObject go;
-			foreach (GameObject Mission in Missions)
+			foreach (GameObject point in Missions)
 			{
 				Peaples = GameObject.FindGameObjectsWithTag("Peaple");
-				float dist = Vector3.Distance(player.transform.position, Mission.transform.position);
-				if( (Radar.jobmiss1_out && Mission.name.Equals("Mission Point1")) || (Radar.jobmiss2_out && Mission.name.Equals("Mission Point2")) || (Radar.jobmiss3_out && Mission.name.Equals("Mission Point3")))
+				float dist = Vector3.Distance(player.transform.position, point.transform.position);
+				if( (Radar.jobmiss1_out && point.name.Equals("Mission Point1")) || (Radar.jobmiss2_out && point.name.Equals("Mission Point2")) || (Radar.jobmiss3_out && point.name.Equals("Mission Point3")))
 				{
 					if (dist < maxdist && player.rigidbody.velocity.magnitude < 3)
 					{
@@ -105,22 +105,22 @@ public class Mission1 : MonoBehaviour
 						{
 							for ( i=Peaples.Length; i < (Peaples.Length + 2); i++)
 							{
-								Vector3 RSgiver = player.transform.position+player.transform.right * 1.35f + player.transform.up * 0.3f;
-								Vector3 LSgiver = player.transform.position-player.transform.right * 1.35f + player.transform.up * 0.3f;
+								Vector3 rightPos = player.transform.position+player.transform.right * 1.35f + player.transform.up * 0.3f;
+								Vector3 leftPos = player.transform.position-player.transform.right * 1.35f + player.transform.up * 0.3f;
 								
-								go = (GameObject)Instantiate(PeaplePrefab, RSgiver, player.transform.rotation);
-								var ho = (Transform)Instantiate(animationPrefabs[i]);
-								ho.parent = go.transform;
-								ho.localPosition = new Vector3(0,-1,0);
-								ho.localRotation = new		Quaternion(0, 180, 0, 1);
+								go = (GameObject)Instantiate(PeaplePrefab, rightPos, player.transform.rotation);
+								var model = (Transform)Instantiate(animationPrefabs[i]);
+								model.parent = go.transform;
+								model.localPosition = new Vector3(0,-1,0);
+								model.localRotation = new		Quaternion(0, 180, 0, 1);
 								go.AddComponent("Peapleout");
 								go.name = "peapleR";
 								
-								go = (GameObject)Instantiate(PeaplePrefab, LSgiver, player.transform.rotation);
-								ho = (Transform)Instantiate(animationPrefabs[i]);
-								ho.parent = go.transform;
-								ho.localPosition = new Vector3(0,-1,0);
-								ho.localRotation = new	Quaternion(0, 180, 0, 1);
+								go = (GameObject)Instantiate(PeaplePrefab, leftPos, player.transform.rotation);
+								model = (Transform)Instantiate(animationPrefabs[i]);
+								model.parent = go.transform;
+								model.localPosition = new Vector3(0,-1,0);
+								model.localRotation = new	Quaternion(0, 180, 0, 1);
 								go.AddComponent("Peapleout");
 								go.name = "peapleL";
 							}
@@ -128,7 +128,7 @@ public class Mission1 : MonoBehaviour
 						Peaples = GameObject.FindGameObjectsWithTag("Peaple");
 						if( curmiss && Peaples.Length == 0)
 						{
-							switch(Mission.name)
+							switch(point.name)
 							{
 							  case "Mission Point1" :
 								Radar.jobmiss1 = false;
@@ -140,7 +140,7 @@ public class Mission1 : MonoBehaviour
 								Radar.jobmiss3 = false;
 								break;
 							}
-							Destroy (Mission);
+							Destroy (point);
 							curmiss = false;
 							maxdist = 2;
 							Radar.jobmiss1_out = false;
@@ -151,7 +151,7 @@ public class Mission1 : MonoBehaviour
 				}
 				else if( !Radar.jobmiss1_out && !Radar.jobmiss2_out && !Radar.jobmiss3_out)
 				{
-				switch(Mission.name)
+				switch(point.name)
 				{
 				  case "Mission Point1" : 
 					Radar.jobmiss1_in = (dist < 50);
@@ -161,14 +161,14 @@ public class Mission1 : MonoBehaviour
 						maxdist = 4;
 						if(curmiss && Peaples.Length == 0)
 						{
-							Destroy (Mission);
+							Destroy (point);
 							curmiss = false;
 							maxdist = 2;
-							foreach (GameObject MissonRe in ReMissions) {
-							if( MissonRe.name == ("ReMission1_" + 4))
+							foreach (GameObject reMission in ReMissions) {
+							if( reMission.name == ("ReMission1_" + 4))
 								{
-									pos = MissonRe.transform.position;
-									rot = MissonRe.transform.rotation;
+									pos = reMission.transform.position;
+									rot = reMission.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point1";
 								}
@@ -179,12 +179,12 @@ public class Mission1 : MonoBehaviour
 						{
 							for (i=0; i < 4; i++)
 							{
-								pos = new Vector3(UnityEngine.Random.Range(Mission.transform.position.x-7,Mission.transform.position.x-5), Mission.transform.position.y+0.4f, UnityEngine.Random.Range(Mission.transform.position.z+2,Mission.transform.position.z+4));
-								go = (GameObject)Instantiate(PeaplePrefab, pos, Mission.transform.rotation);
-								var OM = (Transform)Instantiate(animationPrefabs[i]);
-								OM.parent = go.transform;
-								OM.localPosition = new Vector3(0,-1,0);
-								OM.localRotation = new		Quaternion(0, 180, 0, 1);
+								pos = new Vector3(UnityEngine.Random.Range(point.transform.position.x-7,point.transform.position.x-5), point.transform.position.y+0.4f, UnityEngine.Random.Range(point.transform.position.z+2,point.transform.position.z+4));
+								go = (GameObject)Instantiate(PeaplePrefab, pos, point.transform.rotation);
+								var model = (Transform)Instantiate(animationPrefabs[i]);
+								model.parent = go.transform;
+								model.localPosition = new Vector3(0,-1,0);
+								model.localRotation = new		Quaternion(0, 180, 0, 1);
 								go.AddComponent("Peapleint");
 							}
 							curmiss = true;
@@ -200,14 +200,14 @@ public class Mission1 : MonoBehaviour
 						maxdist = 4;
 						if(curmiss && Peaples.Length == 0)
 						{
-							Destroy (Mission);
+							Destroy (point);
 							curmiss = false;
 							maxdist = 2;
-							foreach (GameObject MissonRe in ReMissions) {
-							if( MissonRe.name == ("ReMission1_" + 4))
+							foreach (GameObject reMission in ReMissions) {
+							if( reMission.name == ("ReMission1_" + 4))
 								{
-									pos = MissonRe.transform.position;
-									rot = MissonRe.transform.rotation;
+									pos = reMission.transform.position;
+									rot = reMission.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point2";
 								}
@@ -218,12 +218,12 @@ public class Mission1 : MonoBehaviour
 						{
 							for (i=0; i < 4; i++)
 							{
-								pos = new Vector3(UnityEngine.Random.Range(Mission.transform.position.x-7,Mission.transform.position.x-5), Mission.transform.position.y+0.4f, UnityEngine.Random.Range(Mission.transform.position.z+2,Mission.transform.position.z+4));
-								go = (GameObject)Instantiate(PeaplePrefab, pos, Mission.transform.rotation);
-								var OM = (Transform)Instantiate(animationPrefabs[i]);
-								OM.parent = go.transform;
-								OM.localPosition = new Vector3(0,-1,0);
-								OM.localRotation = new		Quaternion(0, 180, 0, 1);
+								pos = new Vector3(UnityEngine.Random.Range(point.transform.position.x-7,point.transform.position.x-5), point.transform.position.y+0.4f, UnityEngine.Random.Range(point.transform.position.z+2,point.transform.position.z+4));
+								go = (GameObject)Instantiate(PeaplePrefab, pos, point.transform.rotation);
+								var model = (Transform)Instantiate(animationPrefabs[i]);
+								model.parent = go.transform;
+								model.localPosition = new Vector3(0,-1,0);
+								model.localRotation = new		Quaternion(0, 180, 0, 1);
 								go.AddComponent("Peapleint");
 							}
 							curmiss = true;
@@ -239,14 +239,14 @@ public class Mission1 : MonoBehaviour
 						maxdist = 4;
 						if(curmiss && Peaples.Length == 0)
 						{
-							Destroy (Mission);
+							Destroy (point);
 							curmiss = false;
 							maxdist = 2;
-							foreach (GameObject MissonRe in ReMissions) {
-							if( MissonRe.name == ("ReMission1_" + 4))
+							foreach (GameObject reMission in ReMissions) {
+							if( reMission.name == ("ReMission1_" + 4))
 								{
-									pos = MissonRe.transform.position;
-									rot = MissonRe.transform.rotation;
+									pos = reMission.transform.position;
+									rot = reMission.transform.rotation;
 									NewNission = (GameObject)Instantiate(MissPoint, pos, rot);
 									NewNission.name = "Mission Point3";
 								}
@@ -257,12 +257,12 @@ public class Mission1 : MonoBehaviour
 						{
 							for (i=0; i < 4; i++)
 							{
-								pos = new Vector3(UnityEngine.Random.Range(Mission.transform.position.x-7,Mission.transform.position.x-5), Mission.transform.position.y+0.4f, UnityEngine.Random.Range(Mission.transform.position.z+2,Mission.transform.position.z+4));
-								go = (GameObject)Instantiate(PeaplePrefab, pos, Mission.transform.rotation);
-								var OM = (Transform)Instantiate(animationPrefabs[i]);
-								OM.parent = go.transform;
-								OM.localPosition = new Vector3(0,-1,0);
-								OM.localRotation = new		Quaternion(0, 180, 0, 1);
+								pos = new Vector3(UnityEngine.Random.Range(point.transform.position.x-7,point.transform.position.x-5), point.transform.position.y+0.4f, UnityEngine.Random.Range(point.transform.position.z+2,point.transform.position.z+4));
+								go = (GameObject)Instantiate(PeaplePrefab, pos, point.transform.rotation);
+								var model = (Transform)Instantiate(animationPrefabs[i]);
+								model.parent = go.transform;
+								model.localPosition = new Vector3(0,-1,0);
+								model.localRotation = new		Quaternion(0, 180, 0, 1);
 								go.AddComponent("Peapleint");
 							}
 							curmiss = true;

@@ -29,12 +29,12 @@ public class MissionStart : UnityEngine.MonoBehaviour
 			for (;i < MissionCol; i++)
 			{
 				MissionNumber++;
-				foreach (UnityEngine.GameObject MissonRe in ReMissions) {
-				if( MissonRe.name == ("ReMission" + MissionNumber))
+				foreach (UnityEngine.GameObject reMission in ReMissions) {
+				if( reMission.name == ("ReMission" + MissionNumber))
 					{
-						var NewNission = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mission, MissonRe.transform.position, MissonRe.transform.rotation);
-						NewNission.name = "Mission Point"+ MissionNumber;
-						NewNission.AddComponent("MissionTrigger1");
+						var newMission = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mission, reMission.transform.position, reMission.transform.rotation);
+						newMission.name = "Mission Point"+ MissionNumber;
+						newMission.AddComponent("MissionTrigger1");
 					}
 				}
 			}

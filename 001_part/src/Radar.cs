@@ -77,9 +77,9 @@ public class Radar : MonoBehaviour {
 			windowRect.y = 5;
 			jobmissss = jobmiss1_in;
 			if(jobmiss1 || jobmiss2 || jobmiss3){
-				int mt = 0;
-				int ms = 0;
-				int m = 0;
+				int minutes = 0;
+				int seconds = 0;
+				int secondsLeft = 0;
 				// GUILayout rows inside are placed relative to windowRect. This must stay paired
 				// with EndGroup below.
 				GUI.BeginGroup(windowRect);
@@ -94,14 +94,14 @@ public class Radar : MonoBehaviour {
 					{
 						// Whole seconds left. Example: 450 - 330.7 gives 119, shown as "1:59". A
 						// negative value reloads the current level.
-						m = (int)(mission_time1-Time.realtimeSinceStartup);
-						if(m<0)
+						secondsLeft = (int)(mission_time1-Time.realtimeSinceStartup);
+						if(secondsLeft<0)
 						{
 							Application.LoadLevel(Application.loadedLevelName);
 						}
-						mt = (int) Mathf.Floor(m / 60);
-						ms = (int) Mathf.Floor(m - (mt*60));
-						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+						minutes = (int) Mathf.Floor(secondsLeft / 60);
+						seconds = (int) Mathf.Floor(secondsLeft - (minutes*60));
+						jobtext = "Save freinds Time " + minutes.ToString("0") + ":" + seconds.ToString("00");
 					}
 					// Precedence: out (green) beats in (yellow), which beats the default cyan.
 					stt.normal.textColor = Color.cyan;
@@ -126,14 +126,14 @@ public class Radar : MonoBehaviour {
 					}
 					else
 					{
-						m = (int)(mission_time2-Time.realtimeSinceStartup);
-						if(m<0)
+						secondsLeft = (int)(mission_time2-Time.realtimeSinceStartup);
+						if(secondsLeft<0)
 						{
 							Application.LoadLevel(Application.loadedLevelName);
 						}
-						mt = (int) Mathf.Floor(m / 60);
-						ms = (int) Mathf.Floor(m - (mt*60));
-						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+						minutes = (int) Mathf.Floor(secondsLeft / 60);
+						seconds = (int) Mathf.Floor(secondsLeft - (minutes*60));
+						jobtext = "Save freinds Time " + minutes.ToString("0") + ":" + seconds.ToString("00");
 					}
 					stt.normal.textColor = Color.cyan;
 					jobtexture = jobtexture2;
@@ -157,14 +157,14 @@ public class Radar : MonoBehaviour {
 					}
 					else
 					{
-						m = (int)(mission_time3-Time.realtimeSinceStartup);
-						if(m<0)
+						secondsLeft = (int)(mission_time3-Time.realtimeSinceStartup);
+						if(secondsLeft<0)
 						{
 							Application.LoadLevel(Application.loadedLevelName);
 						}
-						mt = (int) Mathf.Floor(m / 60);
-						ms = (int) Mathf.Floor(m - (mt*60));
-						jobtext = "Save freinds Time " + mt.ToString("0") + ":" + ms.ToString("00");
+						minutes = (int) Mathf.Floor(secondsLeft / 60);
+						seconds = (int) Mathf.Floor(secondsLeft - (minutes*60));
+						jobtext = "Save freinds Time " + minutes.ToString("0") + ":" + seconds.ToString("00");
 					}
 					stt.normal.textColor = Color.cyan;
 					jobtexture = jobtexture2;
@@ -193,10 +193,10 @@ public class Radar : MonoBehaviour {
 	public virtual void  drawBlip (GameObject go,System.Object aTexture){
 		Vector3 cpos = centerObject.position;
 		Vector3 pos = go.transform.position;
-	    int mm=4;
+	    int size=4;
         float distance = Vector3.Distance(cpos, pos);
 		if(distance < 20){
-			mm = 8;
+			size = 8;
 		}
 		float deltaX = cpos.x - pos.x;
 	    float deltaY = cpos.z - pos.z;
@@ -210,7 +210,7 @@ public class Radar : MonoBehaviour {
 	    blipY*=mapScale;
 	    // Radar radius in world units. Example: 192 * 0.5 / 0.3 = 320.
 	    if(distance <= mapWidth*0.5F/mapScale){
-	    	GUI.DrawTexture(new Rect(mapCenter.x+blipX-2,mapCenter.y+blipY-2,mm,mm),(Texture)aTexture);
+	    	GUI.DrawTexture(new Rect(mapCenter.x+blipX-2,mapCenter.y+blipY-2,size,size),(Texture)aTexture);
 		}
 	}
 	/// <summary>
@@ -236,42 +236,42 @@ public class Radar : MonoBehaviour {
 	}
 	public virtual void  DrawBlipsForEnemies (){
 		var ems = GameObject.FindGameObjectsWithTag(enemyTag);
-		string ai;
-		foreach (GameObject go1 in ems) drawBlip(go1,blipEnemy);
+		string pointName;
+		foreach (GameObject go in ems) drawBlip(go,blipEnemy);
 		// Contenders use the clamped drawing, so they always show, unlike enemies.
 		ems = GameObject.FindGameObjectsWithTag("Contender");
-		foreach (GameObject go2 in ems) drawBlipMission(go2,blipEnemy);
+		foreach (GameObject go in ems) drawBlipMission(go,blipEnemy);
 		if (missionStart){
 			// Points are matched by exact object name; other names are skipped.
 			ems = GameObject.FindGameObjectsWithTag("Mission");
-			foreach (GameObject go3 in ems){
+			foreach (GameObject go in ems){
 				// Reset per object so the previous point's state does not carry over.
 				jobtexture = jobtexture2;
-				ai = go3.name;
-				if (ai == "Mission Point1"){
+				pointName = go.name;
+				if (pointName == "Mission Point1"){
 					if (jobmiss1_in){
 						jobtexture = jobtexture3;
 					}
 					if (jobmiss1_out){
 						jobtexture = jobtexture1;
 					}
-			    	drawBlipMission(go3,jobtexture);
-				} else if (ai == "Mission Point2"){
+			    	drawBlipMission(go,jobtexture);
+				} else if (pointName == "Mission Point2"){
 					if (jobmiss2_in){
 						jobtexture = jobtexture3;
 					}
 					if (jobmiss2_out){
 						jobtexture = jobtexture1;
 					}
-			    	drawBlipMission(go3,jobtexture);
-				} else if (ai == "Mission Point3"){
+			    	drawBlipMission(go,jobtexture);
+				} else if (pointName == "Mission Point3"){
 					if (jobmiss3_in){
 						jobtexture = jobtexture3;
 					}
 					if (jobmiss3_out){
 						jobtexture = jobtexture1;
 					}
-			    	drawBlipMission(go3,jobtexture);
+			    	drawBlipMission(go,jobtexture);
 				}
 			}
 		}	

@@ -33,15 +33,15 @@ public class HomingMissile : MonoBehaviour
 		if (target != null)
 		{
 			Vector3 targetDir = target.position - _thisTransform.position;
-			// Despite the name, this is in degrees, like Vector3.Angle. At 100 per second and 0.02
+			// In degrees, like Vector3.Angle. At 100 per second and 0.02
 			// s per frame, the missile turns 2 degrees.
-			float maxRadiansDelta = turnSpeed * Time.deltaTime;
+			float maxDegreesDelta = turnSpeed * Time.deltaTime;
 			float angle = Vector3.Angle(_thisTransform.forward, targetDir);
 
 			// Snapping when the gap fits in one step avoids a Slerp fraction above 1 and a
 			// division by zero at angle 0.
-			if (angle <= maxRadiansDelta) _thisTransform.forward = targetDir.normalized;
-			else _thisTransform.forward = Vector3.Slerp(_thisTransform.forward, targetDir.normalized, maxRadiansDelta / angle);
+			if (angle <= maxDegreesDelta) _thisTransform.forward = targetDir.normalized;
+			else _thisTransform.forward = Vector3.Slerp(_thisTransform.forward, targetDir.normalized, maxDegreesDelta / angle);
 
 			float distanceToTarget = targetDir.magnitude;
 

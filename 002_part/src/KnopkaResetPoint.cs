@@ -3,7 +3,7 @@ using UnityEngine;
 public class KnopkaResetPoint : MonoBehaviour
 {
 	private GameObject player;
-	private GameObject[] gos;
+	private GameObject[] resetPoints;
 	public Texture texR;
 	public Texture texT;
 	public Texture texV;
@@ -15,16 +15,16 @@ public class KnopkaResetPoint : MonoBehaviour
 
 	/// <summary>
 	/// Returns the ResetPoint nearest the player by squared distance. With no ResetPoint objects,
-	/// gos[0] throws.
+	/// resetPoints[0] throws.
 	/// </summary>
 	private GameObject FindResetPoint()
 	{
 		int closest = 0;
 		var distance = Mathf.Infinity;
 		var position = player.transform.position;
-		for (var n = 0; n < gos.Length; n++)
+		for (var n = 0; n < resetPoints.Length; n++)
 		{
-			var diff = (gos[n].transform.position - position);
+			var diff = (resetPoints[n].transform.position - position);
 			var curDistance = diff.sqrMagnitude;
 			print("curDistance " + curDistance);
 			if (curDistance < distance)
@@ -35,7 +35,7 @@ public class KnopkaResetPoint : MonoBehaviour
 		}
 
 		print("closest " + closest);
-		return gos[closest];
+		return resetPoints[closest];
 	}
 	private void OnGUI()
 	{
@@ -57,7 +57,7 @@ public class KnopkaResetPoint : MonoBehaviour
 	{
 		// Cached once, so reset points created later are never considered.
 		player = GameObject.FindWithTag("Player");
-		gos = GameObject.FindGameObjectsWithTag("ResetPoint");
+		resetPoints = GameObject.FindGameObjectsWithTag("ResetPoint");
 	}
 
 	private void Update()

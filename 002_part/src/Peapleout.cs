@@ -20,7 +20,7 @@ public class Peapleout : MonoBehaviour
     /// <summary>
     /// True means walk to the building, false means step aside from the car.
     /// </summary>
-    private bool peaple_car;
+    private bool walkToBuilding;
     private float distL;
     private float distR;
 
@@ -32,7 +32,7 @@ public class Peapleout : MonoBehaviour
         player = GameObject.Find("Player").transform;
         velocity = 5f;
         thisTransform = transform;
-        peaple_car = true;
+        walkToBuilding = true;
     }
 
     /// <summary>
@@ -46,9 +46,9 @@ public class Peapleout : MonoBehaviour
         // building is straight ahead or behind.
         distL = Vector3.Distance(player.position - player.right * 2, target.transform.position);
         distR = Vector3.Distance(player.position + player.right * 2, target.transform.position);
-        if (peaple_car)
+        if (walkToBuilding)
         {
-            RotateToPlayer();
+            RotateToBuilding();
         } 
         else RotateoutPlayer();
         rigidbody.velocity = thisTransform.forward * velocity;
@@ -146,7 +146,7 @@ public class Peapleout : MonoBehaviour
             }
     }
 
-    void RotateToPlayer()
+    void RotateToBuilding()
     {
             Vector3 targetVect = (target.transform.position - thisTransform.position).normalized;
             float angle = Vector3.Angle(thisTransform.forward, targetVect);
@@ -182,14 +182,14 @@ public class Peapleout : MonoBehaviour
         // the car, so the walker keeps its current mode.
         if ((other.collider.name == "Main Trigger") && (Mathf.Abs(distL - distR) > 0.2))
         { 
-            peaple_car = false;
+            walkToBuilding = false;
         }
     }
 
     void OnTriggerExit(Collider other)
     {
         // Leaving always resumes the walk to the building.
-        if (other.collider.name == "Main Trigger") peaple_car = true;
+        if (other.collider.name == "Main Trigger") walkToBuilding = true;
     }
 
     /// <summary>
@@ -198,7 +198,7 @@ public class Peapleout : MonoBehaviour
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        if ((other.collider.name == "Main Trigger") && (Mathf.Abs(distL - distR) > 0.2)) peaple_car = false;
+        if ((other.collider.name == "Main Trigger") && (Mathf.Abs(distL - distR) > 0.2)) walkToBuilding = false;
     }
 
     void OnCollisionEnter(Collision collision)

@@ -346,11 +346,11 @@ public class Zombie : MonoBehaviour {
 	private void RotateTo(Vector3 position, float angle)
 	{
 		float thisStep = turnSpeed * Time.deltaTime;
-		Quaternion Quat = Quaternion.LookRotation(position - thisTransform.position); 
-		Quat.x = 0;
-		Quat.z = 0;
+		Quaternion targetRotation = Quaternion.LookRotation(position - thisTransform.position); 
+		targetRotation.x = 0;
+		targetRotation.z = 0;
 		if (thisStep < angle)
-			thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, Quat, thisStep/angle);
+			thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, targetRotation, thisStep/angle);
 	}
 	
 	private void Locomotion(){

@@ -71,7 +71,7 @@ public class ZombieBrain {
 	}
 	
 	private void Reaction(){
-		EOutput outer = output;
+		EOutput oldOutput = output;
 		
 		if (inputs[(int)EInput.DEATH])
 		{
@@ -87,7 +87,7 @@ public class ZombieBrain {
 		
 		if (inputs[(int)EInput.VISIBLE_EAT] && inputs[(int)EInput.NEAR_EAT])
 		{
-			if (inputs[(int)EInput.FREE_EAT] || (outer == EOutput.EATER))
+			if (inputs[(int)EInput.FREE_EAT] || (oldOutput == EOutput.EATER))
 			{
 				if (!inputs[(int)EInput.CRAWL])
 				{
